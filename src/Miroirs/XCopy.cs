@@ -81,10 +81,10 @@ namespace Miroirs
         }
         else
         {
-          // Cutting at the last backslash keeps the template's own name. For example, C:\T\Tpl
-          // gives position 4, so C:\T\Tpl\A maps to target + "\Tpl\A". If there is no backslash,
-          // -1 makes Substring throw.
-          srcDirNameStartPosInFullPath = inData.SrcDirFullPath.LastIndexOf('\\');
+          // Cutting at the last directory separator ('\\' on Windows, '/' under Mono on Linux)
+          // keeps the template's own name. For example, C:\T\Tpl gives position 4, so C:\T\Tpl\A
+          // maps to target + "\Tpl\A". If there is no separator, -1 makes Substring throw.
+          srcDirNameStartPosInFullPath = inData.SrcDirFullPath.LastIndexOf(Path.DirectorySeparatorChar);
           RecurseDirectory(inData.SrcDirFullPath);
         }
       }
@@ -140,7 +140,7 @@ namespace Miroirs
         {
           // File.Copy without overwrite throws if the file already exists at the target, and the
           // whole copy then fails.
-          File.Copy(file, dirToCreate + '\\' + Path.GetFileName(file));
+          File.Copy(file, dirToCreate + Path.DirectorySeparatorChar + Path.GetFileName(file));
         }
       }
 
@@ -198,7 +198,7 @@ namespace Miroirs
         files = Directory.GetFiles(currentDir);
         foreach (string file in files)
         {
-          File.Copy(file, dirToCreate + '\\' + Path.GetFileName(file));
+          File.Copy(file, dirToCreate + Path.DirectorySeparatorChar + Path.GetFileName(file));
         }
       }
 

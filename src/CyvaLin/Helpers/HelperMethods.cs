@@ -546,7 +546,7 @@ namespace CyvaLin.Helpers
     {
       string origSysMessage = message;
 
-      message = origSysMessage + message + "\nOriginator: " + Environment.UserName + " at " + Environment.MachineName;
+      message = origSysMessage + "\nOriginator: " + Environment.UserName + " at " + Environment.MachineName;
       
       MessageBox.Show(message, "Test Email", MessageBoxButtons.OK, MessageBoxIcon.Information);
 

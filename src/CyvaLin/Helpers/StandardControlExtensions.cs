@@ -204,6 +204,7 @@ namespace CyvaLin.Helpers
     }
     public void DisplayResult()
     {
+      MessageBox.Show(description + "\n\nElapsed time: " + ts.ToString(), "Stopwatch", MessageBoxButtons.OK, MessageBoxIcon.Information);
     }
 
 
