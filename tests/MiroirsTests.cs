@@ -72,6 +72,12 @@ namespace Tests
       Assert.False(Exists("Tpl"));
       Assert.False(Exists("f.txt"));
       Assert.Equal("finished", events[events.Count - 1]);
+
+      // a source ending in a separator, as a drive root does, still mirrors inside the target
+      Directory.Delete(target, true);
+      Run(template + Path.DirectorySeparatorChar, true, false);
+      Assert.True(Exists("A", "B"));
+      Assert.True(Exists("C"));
     }
 
     [Fact]

@@ -74,9 +74,10 @@ namespace Miroirs
       {
         if (inData.CopyOnlyContentsOfTemplateToTarget == true)
         {
-          // Cutting the whole source path leaves only the part below it, so the template's own
-          // name is left out of the target.
-          srcDirNameStartPosInFullPath = inData.SrcDirFullPath.Length;
+          // Cutting the whole source path, less any trailing separator (as in a drive root), leaves
+          // only the part below it with its leading separator, so the template's own name is left
+          // out of the target.
+          srcDirNameStartPosInFullPath = inData.SrcDirFullPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length;
           MirrorOnlyContentOfTemplateFolder(inData.SrcDirFullPath);
         }
         else
@@ -113,7 +114,7 @@ namespace Miroirs
 
     /// <summary>
     /// The root folder maps onto the target path itself. Its subfolders go through
-    /// RecurseDirectory, relative to the length of the source path.
+    /// RecurseDirectory, relative to the source path less any trailing separator.
     /// </summary>
     private void MirrorOnlyContentOfTemplateFolder(string templateFolder)
     {
