@@ -54,12 +54,12 @@ namespace CyvaLin.Helpers
       return HelperMethods.EnumTryParse(strType, out result);
     }
 
-    public static int OneKiloByte { get { return ((int)1024); } }
-    public static int OneMegaByte { get { return (int)(OneKiloByte * OneKiloByte); } }
+    public static int OneKiloByte { get { return 1024; } }
+    public static int OneMegaByte { get { return OneKiloByte * OneKiloByte; } }
     /// <summary>
     /// 1024 * 1048576 = 1073741824 bytes, returned as long for comparison with long sizes.
     /// </summary>
-    public static long OneGigaByte { get { return (long)(((long)OneKiloByte) * OneMegaByte); } }
+    public static long OneGigaByte { get { return (long)OneKiloByte * OneMegaByte; } }
 
     public static string FormatSize(long lSize)
     {
