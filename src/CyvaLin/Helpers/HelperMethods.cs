@@ -417,9 +417,7 @@ namespace CyvaLin.Helpers
     {
       // Start minus end, truncated toward zero: 36 hours gives 1, and an earlier start gives a
       // negative count.
-      int diff = (int)(startDate - endDate).TotalDays;
-
-      return diff;
+      return (int)(startDate - endDate).TotalDays;
     }
 
     public static int MonthsDifference(DateTime startDate, DateTime endDate)
@@ -480,9 +478,7 @@ namespace CyvaLin.Helpers
 
     public static bool TryAgainDelete()
     {
-      string msg = "";
-
-      return TryAgainDelete(msg);
+      return TryAgainDelete("");
     }
 
     public static bool TryAgainDelete(string message)
@@ -544,9 +540,7 @@ namespace CyvaLin.Helpers
 
     public static bool SendEmail(string host, string sender, string receiver, string subject, string message)
     {
-      string origSysMessage = message;
-
-      message = origSysMessage + "\nOriginator: " + Environment.UserName + " at " + Environment.MachineName;
+      message += "\nOriginator: " + Environment.UserName + " at " + Environment.MachineName;
       
       MessageBox.Show(message, "Test Email", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
